@@ -1,0 +1,84 @@
+using UnityEngine;
+using GameDataEditor;
+
+public class PartyBus : MonoBehaviour {
+	public Material body;
+	public GameObject[] borads;
+	public GameObject[] boradHolders;
+	public Transform lan;
+	public string CarName="car1";
+	public GameObject nowConnetBody;
+	public PartyBusWheelChanger[] wheelChangers;
+	GDEItemData wheelData;
+	// Use this for initialization
+	void Awake () {
+		// The saved look is applied before observers are added, so the car is set up before any
+		// notification arrives.
+		FreashPartyBusSurface ();
+		NotificationCenter.DefaultCenter.AddObserver(this, "FreashPartyBusSurface");
+		NotificationCenter.DefaultCenter.AddObserver(this, "FreashPartyBusSurface_Temp_Wheel");
+		NotificationCenter.DefaultCenter.AddObserver(this, "FreashPartyBusSurface_Temp_Color");
+
+	}
+	/// <summary>
+	/// Applies saved paint and wheels. Paint textures load from Resources under "CarTex/" by the
+	/// paint's resource name.
+	/// </summary>
+	public void FreashPartyBusSurface()
+	{
+
+		GDECarData nowPaint;
+		Main.Sington ().GetGameDate ().TryGetCustom (CarName , out nowPaint);
+		if (nowPaint != null) {
+			Texture tex=(Texture)Resources.Load(@"CarTex/"+nowPaint.nowpaint.resouce);
+			body.SetTexture ("_MainTex",tex);
+			for(int i=0;i<wheelChangers.Length;i++)
+			{
+				wheelChangers[i].UpdateWheel(nowPaint.nowwheel.resouce);
+			}
+			if(GetComponent<RCCCarControllerV2>()!=null)
+			{
+				// Stats grow linearly with level, e.g. handl 20, handlAdd 2, nowLevel 3 gives
+				// steerAngle 26. They are set only when the controller is present.
+				GetComponent<RCCCarControllerV2>().steerAngle=nowPaint.handl+(nowPaint.nowLevel*nowPaint.handlAdd);
+				GetComponent<RCCCarControllerV2>().maxspeed=nowPaint.speed+(nowPaint.nowLevel*nowPaint.speedAdd);
+			}
+		}
+	}
+	
+	
+	/// <summary>
+	/// Shows the temp wheel choice and leaves stats unchanged; FreashPartyBusSurface restores the
+	/// saved wheels.
+	/// </summary>
+	public void FreashPartyBusSurface_Temp_Wheel()
+	{
+		GDECarData nowPaint;
+		Main.Sington ().GetGameDate ().TryGetCustom (CarName , out nowPaint);
+		if (nowPaint != null) {
+			for(int i=0;i<wheelChangers.Length;i++)
+			{
+				wheelChangers[i].UpdateWheel(nowPaint.tempwheel.resouce);
+			}
+		}
+	}
+	
+	public void FreashPartyBusSurface_Temp_Color()
+	{
+		GDECarData nowPaint;
+		Main.Sington ().GetGameDate ().TryGetCustom (CarName , out nowPaint);
+		if (nowPaint != null) {
+			Texture tex=(Texture)Resources.Load(@"CarTex/"+nowPaint.temppaint.resouce);
+			body.SetTexture ("_MainTex",tex);
+		}
+	}
+	
+	/// <summary>
+	/// Editor context-menu helper that gathers the wheel changers from children.
+	/// </summary>
+	[ContextMenu("GetWheelChange")]
+	public void GetWheelChange()
+	{
+		wheelChangers=gameObject.GetComponentsInChildren<PartyBusWheelChanger>();
+	}
+}
