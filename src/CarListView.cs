@@ -14,6 +14,7 @@ public class CarListView : Widget
     // Use this for initialization
     protected override void Awake()
     {
+        cars = FindObjectOfType<Garage>().cars;
         CreatCarView();
         garage = FindObjectOfType<Garage>();
         // Page count equals the car count, so the drag cannot pass the last car.

@@ -674,6 +674,7 @@ public class CarParkGameRule : MonoBehaviour
 
     public void OnNextLevel()
     {
+        TimeManager.scale = 1;
         Main.Sington().GetUserData().nowlevel += 1;
         Loading.LoadScene("Garage", "Loading");
 

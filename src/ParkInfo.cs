@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// The parking progress bar: fill is stretched along x to the progress, 0 to 1.
+/// </summary>
+public class ParkInfo : MonoBehaviour
+{
+    public Transform fill;
+    public float progress;
+
+    public void SetBar(float progress)
+    {
+        this.progress = progress;
+        fill.localScale = new Vector3(progress, 1, 1);
+    }
+}
