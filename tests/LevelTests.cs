@@ -387,8 +387,10 @@ public class LevelTests : GameTest
         {
             Host.Load("ingame");
             Scene.Steps(2);
+            TimeManager.scale = 0;
             if (to == "Select") R.OnLevelSelect(); else R.OnNextLevel();
             Scene.Until(() => Application.loadedLevelName == "Garage");
+            Assert.Equal(1, Time.timeScale);
         }
         Assert.Equal(2, Main.Sington().GetUserData().nowlevel);
     }
