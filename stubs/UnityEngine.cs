@@ -428,7 +428,7 @@ namespace UnityEngine
                 foreach (object item in (IList)value) list.Add(CloneValue(item, map));
                 return list;
             }
-            if ((type.Attributes & TypeAttributes.Serializable) == 0) return value;
+            if (!type.IsDefined(typeof(SerializableAttribute), false)) return value;
             object clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
             map[value] = clone;
             CloneFields(clone, type, map);
