@@ -66,14 +66,12 @@ public class CarButtonDrag : PageSelect,IPointerUpHandler,IPointerDownHandler,ID
 
     public void OnEndDrag(PointerEventData eventData)
     {
-        // The message is sent before the flick check, so receivers get the page reached by
-        // dragging, not one changed by a flick.
-        SendDragEnd();
         draging = false;
 
         // A fast flick moves one page only when the drag itself left the page unchanged.
         if (nowPage != oldPage)
         {
+            SendDragEnd();
             return;
         }
         if (moveX)
@@ -102,6 +100,7 @@ public class CarButtonDrag : PageSelect,IPointerUpHandler,IPointerDownHandler,ID
         // Page clamped to 0..maxPage-1 after a flick.
         if (nowPage < 0) nowPage = 0;
         if (nowPage > maxPage - 1) nowPage = maxPage - 1;
+        SendDragEnd();
     }
 
     public void OnDrag(PointerEventData eventData)

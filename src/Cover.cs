@@ -81,6 +81,7 @@ public class Cover : ZallalinComponent {
 
     public void OnCloseSetting()
     {
+        isSettingOpen = false;
         UITween.HideTween("Setting");
     }
 

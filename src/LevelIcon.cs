@@ -16,7 +16,16 @@ public class LevelIcon : MonoBehaviour {
 	public Text levelText2;
 	// Use this for initialization
 	void Start () {
-	
+		GDELevelDataData data = Main.Sington().GetNowLevelData(level);
+		starCount = data.nowStars;
+		if(data.isunlcok)
+		{
+			SetUnLock();
+		}
+		else
+		{
+			SetLock();
+		}
 	}
 	
 	/// <summary>

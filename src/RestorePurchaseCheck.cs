@@ -68,8 +68,10 @@ public class RestorePurchaseCheck : MonoBehaviour {
         if (useModeData)
         {
 
-            // The result is not used here; only the check is made.
-            ZallalinSDK.Instance().CheckRestoreItem(modeBuyKey);
+            if (ZallalinSDK.Instance().CheckRestoreItem(modeBuyKey))
+            {
+                PlayerPrefs.SetInt(ModeInfo.GetSington().FreeModeIsUnLock, (int)ModeInfo.FreeModeIsUnLock.Yes);
+            }
         }
 
     }

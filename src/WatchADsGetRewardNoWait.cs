@@ -69,10 +69,10 @@ public class WatchADsGetRewardNoWait : ZallalinComponent
         }
 
 
-        // Counts down in scaled time, so the guard does not expire while timeScale is 0.
+        // Counts down in unscaled time, so the guard still expires while timeScale is 0.
         if (keepTime > 0)
         {
-            keepTime -= Time.deltaTime;
+            keepTime -= Time.unscaledDeltaTime;
         }
     }
 

@@ -117,6 +117,8 @@ public class CoverTests : GameTest
         Cover.OnCloseSetting();
         Host.Run(0.5f);
         Assert.Equal(Vector3.zero, Object.FindObjectsOfType<UITween>().Single(t => t.tweenName == "Setting").transform.localScale);
+        Cover.OnSetting();
+        Assert.True(Shown("Setting"));
 
         Cover.OnHelp();
         Host.Step();

@@ -91,11 +91,12 @@ public class GarageTests : MenuTest
         Assert.Equal(-1280f, drag.rectTransfrom.anchoredPosition.x, 0);
 
         e.delta = new Vector2(-100, 0);
+        garage.cars[2].isunlcok = true;
         for (int i = 0; i < 2; i++)
         {
             drag.OnPointerDown(e); drag.OnDrag(e); drag.OnEndDrag(e);
             Host.Run(2);
-            Assert.Equal(2, drag.nowPage);
+            Assert.Equal("2 2 car3", drag.nowPage + " " + garage.nowCar + " " + User.nowcar);
             Assert.Equal(-2560f, drag.rectTransfrom.anchoredPosition.x, 0);
         }
     }
@@ -178,7 +179,7 @@ public class MapSelectTests : MenuTest
             card = Scene.Add<MapViewInfo>("Card", panel);
             card.name = Scene.Text("Name", card); card.view = Scene.Add<Image>("View", card); card.lockImage = Scene.Add<Image>("Lock", card);
             icon = Scene.Add<LevelIcon>("Level2", panel);
-            icon.level = icon.starCount = 2;
+            icon.level = 2;
             icon.levelText = Scene.Text("Text", icon); icon.levelText2 = Scene.Text("Text2", icon);
             icon.lockimage = Scene.Obj("Lock", icon); icon.star = Scene.Add<Image>("Stars", icon);
             icon.stars = Enumerable.Range(0, 3).Select(i => Scene.Add<Image>("Star", icon.star)).ToArray();
@@ -273,12 +274,14 @@ public class MapSelectTests : MenuTest
     public void OnlyUnlockedLevelIconStarts()
     {
         Load();
-        icon.SetLock(); icon.OnClick(); Host.Step();
+        icon.OnClick(); Host.Step();
         Assert.True(icon.lockimage.activeSelf && icon.star.transform.localScale == Vector3.zero && icon.levelText.text == "2");
         Assert.Equal("Maps", Application.loadedLevelName);
         Assert.Equal(new[] { "Menu_Click01" }, MasterAudio.PlayedSounds);
 
-        icon.SetUnLock();
+        Main.Sington().GetNowLevelData(2).isunlcok = true;
+        Main.Sington().GetNowLevelData(2).nowStars = 2;
+        Load();
         Assert.Equal("FTTF", On(new[] { icon.lockimage.activeSelf }.Concat(icon.stars.Select(s => s.enabled))));
         icon.OnClick(); Host.Step();
         Assert.Equal("ingame", Application.loadedLevelName);

@@ -104,13 +104,11 @@ public class AdButtonTests : DialogScene
 		Ready(true);
 		Host.Step();
 		Assert.True(On(n.watchAdButton) && !On(n.noAdButton));
+		TimeManager.scale = 0;
 		n.watchAdButton.onClick.Invoke();
 		Assert.True(!On(n.watchAdButton) && On(n.noAdButton));
-		TimeManager.scale = 0;
-		Host.Run(1);
 		n.OnRewardAdCompleted();
 		Assert.Equal(1, rewards);
-		TimeManager.scale = 1;
 		Host.Run(0.6f);
 		n.watchAdButton.onClick.Invoke();
 		Assert.Equal(2, rewards);
@@ -187,19 +185,19 @@ public class RestoreTests : GameTest
 	static GDECarData Car(string key) { GDECarData d; Main.Sington().GetGameDate().TryGetCustom(key, out d); return d; }
 	static GDESceneDataData Map(string key) { GDESceneDataData d; Main.Sington().GetGameDate().TryGetCustom(key, out d); return d; }
 
-	// The data has no gift car: car3 is made one, and car2 gets a purchase key.
 	[Fact]
 	public void RestoredKeysUnlockCarsMapsAndTheGiftCarsAfter()
 	{
-		Car("car2").buycarkeykey = "bus_car2";
-		Car("car3").buycarneedrealmoney = "gift";
 		for (int i = 0; i < 2; i++)
 		{
-			Scene.Add<RestorePurchaseCheck>("Restore").useSceneData = true;
+			RestorePurchaseCheck r = Scene.Add<RestorePurchaseCheck>("Restore");
+			r.useSceneData = r.useModeData = true;
+			r.modeBuyKey = "FreeModeKey_6";
 			Host.Step();
-			Assert.Equal(new[] { i == 1, i == 1, i == 1, false }, new[] { Car("car2").isunlcok, Car("car3").isunlcok, Map("scene2").isunlcok, Map("scene3").isunlcok });
+			Assert.Equal(new[] { i == 1, i == 1, i == 1, false, i == 1 }, new[] { Car("car2").isunlcok, Car("car3").isunlcok, Map("scene2").isunlcok, Map("scene3").isunlcok, ModeInfo.GetSington().UnlockFreeMode() });
 			ZallalinSDK.Instance().SetPaid("bus_car2");
 			ZallalinSDK.Instance().SetPaid("map_scene2");
+			ZallalinSDK.Instance().SetPaid("FreeModeKey_6");
 		}
 	}
 }
