@@ -12,11 +12,6 @@ public class GoodTriger : MonoBehaviour
 
     List<GameObject> lost = new List<GameObject>();
 
-    void Awake()
-    {
-        totleGoods = goods.Length;
-    }
-
     void OnTriggerExit(Collider other)
     {
         if (System.Array.IndexOf(goods, other.gameObject) >= 0 && !lost.Contains(other.gameObject))

@@ -16,8 +16,6 @@ public class LevelListMaker : MonoBehaviour
         {
             GameObject go = (GameObject)Instantiate(button);
             go.transform.parent = parent;
-            // Parenting keeps the world scale; the copy keeps the template's own size.
-            go.transform.localScale = button.transform.localScale;
             // The template may be kept hidden in the scene; its copies show.
             go.SetActive(true);
             list.Add(go);

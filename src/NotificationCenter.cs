@@ -58,10 +58,7 @@ public class NotificationCenter
         Notification note = new Notification(sender, name);
         foreach (Component observer in list.ToArray())
         {
-            if (observer != null)
-            {
-                observer.SendMessage(name, note, SendMessageOptions.DontRequireReceiver);
-            }
+            observer.SendMessage(name, note, SendMessageOptions.DontRequireReceiver);
         }
     }
 }

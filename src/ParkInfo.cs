@@ -6,11 +6,9 @@ using UnityEngine;
 public class ParkInfo : MonoBehaviour
 {
     public Transform fill;
-    public float progress;
 
     public void SetBar(float progress)
     {
-        this.progress = progress;
         fill.localScale = new Vector3(progress, 1, 1);
     }
 }

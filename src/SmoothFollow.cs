@@ -42,7 +42,7 @@ public class SmoothFollow : MonoBehaviour
     void Follow(float t)
     {
         View view = views.Find(v => v.name == nowView);
-        if (target == null || view == null)
+        if (view == null)
         {
             return;
         }

@@ -81,7 +81,7 @@ public class UITween : MonoBehaviour
 namespace milaTor.Widget
 {
     /// <summary>
-    /// The same tween under the widget library's name.
+    /// The game's own tween, under the name its widget files use.
     /// </summary>
     public class UITween : global::UITween
     {

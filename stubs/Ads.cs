@@ -1,12 +1,12 @@
 // Stand-in for the ads, billing and analytics services (not rebuilt): ZallalinSDK, its
-// ZallalinComponent and RewardWatchAdButton, HeyzapAdsManager and GoogleAnalyticsV4.
-// Nothing is shown or charged. Interstitials, the priority and banners only record that they were
-// asked for. Billing answers unpaid and restores nothing, and no rewarded ad is ready: only a
-// test's own SetPaid(key) marks a key paid (then BillItem calls BuySucceeded on the component and
-// CheckRestoreItem answers true) and SetRewardAdReady(true) makes an ad ready (then WatchRewardAd
-// completes it at once: OnRewardAdCompleted, which for a RewardWatchAdButton runs its
-// finishWatchAdAction). Analytics is absent: GoogleAnalyticsV4.getInstance() is null.
-// Host.Resetting returns everything to unpaid, not ready, nothing asked.
+// ZallalinComponent and RewardWatchAdButton, HeyzapAdsManager and GoogleAnalyticsV4. Nothing is
+// shown or charged: interstitials, the priority and banners do nothing. Billing answers unpaid and
+// restores nothing, and no rewarded ad is ready: only a test's own SetPaid(key) marks a key paid
+// (then BillItem calls BuySucceeded on the component and CheckRestoreItem answers true) and
+// SetRewardAdReady(true) makes an ad ready (then WatchRewardAd completes it at once:
+// OnRewardAdCompleted, which for a RewardWatchAdButton runs its finishWatchAdAction). Analytics is
+// absent: GoogleAnalyticsV4.getInstance() is null. Host.Resetting returns everything to unpaid and
+// not ready.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -28,9 +28,6 @@ public class ZallalinSDK
         return instance;
     }
 
-    public int priority;
-    public readonly List<InterstitialAdsType> interstitialsShown = new List<InterstitialAdsType>();
-    public bool bannerHidden;
     readonly HashSet<string> paidKeys = new HashSet<string>();
     bool rewardAdReady;
 
@@ -40,11 +37,11 @@ public class ZallalinSDK
     // Test-only: whether a rewarded ad is ready to be watched.
     public void SetRewardAdReady(bool ready) { rewardAdReady = ready; }
 
-    public void change_priority(int value) { priority = value; }
+    public void change_priority(int value) { }
 
-    public void ShowInterstitialAds(InterstitialAdsType type) { interstitialsShown.Add(type); }
+    public void ShowInterstitialAds(InterstitialAdsType type) { }
 
-    public void HideBannerAd() { bannerHidden = true; }
+    public void HideBannerAd() { }
 
     public void BillItem(ZallalinComponent component, string key)
     {
@@ -104,9 +101,7 @@ public class HeyzapAdsManager
         return instance;
     }
 
-    public bool bannerShown;
-
-    public void ShowBannerAd() { bannerShown = true; }
+    public void ShowBannerAd() { }
 }
 
 public class GoogleAnalyticsV4

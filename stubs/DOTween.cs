@@ -3,8 +3,8 @@
 // (Time.deltaTime) unless SetUpdate(true) makes it ignore the time scale; DOVirtual.DelayedCall
 // always counts unscaled time. DOColor/DOScale move their value each frame (start value read when
 // the tween first runs, eased by SetEase) and end exactly on the target. A Sequence plays its
-// appended tweens one after another; SetLoops(-1) repeats it for ever. A tween whose target object
-// was destroyed stops. Host.Resetting drops every tween.
+// appended tweens one after another; SetLoops with any count but 1 repeats it for ever (the game
+// asks for -1). A tween whose target object was destroyed stops. Host.Resetting drops every tween.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -65,7 +65,6 @@ namespace DG.Tweening
                 {
                     t.Apply(t.duration);
                     t.time -= t.duration;
-                    if (t.loops > 1) t.loops--;
                 }
                 t.Apply(t.time);
                 if (t.time >= t.duration)

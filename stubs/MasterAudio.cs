@@ -1,7 +1,8 @@
 // Stand-in for the Master Audio plug-in (DarkTonic.MasterAudio), only the members the game calls.
 // It is a silent sound device: it keeps what it was asked to play (the sound names in order, the
-// playlist playing, whether playlists are stopped) for tests to read, and outputs nothing, so
-// PlaySound gives a result without an acting variation. The game has one playlist controller:
+// playlist playing, whether playlists are stopped) for tests to read; stopping a sound and a random
+// playlist clip do nothing. It outputs nothing, so PlaySound gives a result without an acting
+// variation. The game has one playlist controller:
 // StartPlaylist and ChangePlaylistByName set the playlist it plays, and its startPlaylistName reads
 // that playlist back (a scene may set it), so a switch away and back restores the same playlist.
 // PersistentAudioSettings keeps the two volumes in PlayerPrefs (null until the game sets a number).
@@ -23,20 +24,16 @@ namespace DarkTonic.MasterAudio
     public static class MasterAudio
     {
         public static readonly List<string> PlayedSounds = new List<string>();
-        public static readonly List<string> StoppedSounds = new List<string>();
         public static string CurrentPlaylist;
         public static bool PlaylistsStopped;
-        public static int RandomClipsTriggered;
 
         static MasterAudio()
         {
             Host.Resetting += () =>
             {
                 PlayedSounds.Clear();
-                StoppedSounds.Clear();
                 CurrentPlaylist = null;
                 PlaylistsStopped = false;
-                RandomClipsTriggered = 0;
             };
         }
 
@@ -48,7 +45,6 @@ namespace DarkTonic.MasterAudio
 
         public static void StopAllOfSound(string sType)
         {
-            StoppedSounds.Add(sType);
         }
 
         public static void StopAllPlaylists()
@@ -64,7 +60,6 @@ namespace DarkTonic.MasterAudio
 
         public static void TriggerRandomPlaylistClip()
         {
-            RandomClipsTriggered++;
         }
 
         public static void StartPlaylist(string playlistControllerName, string playlistName)

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine), part two: math types, time, prefs, resources, scenes, screen,
 // input, the console, attributes, and the plain physics, render and audio components. Time is stepped by the
-// host; PlayerPrefs live in memory; Resources gives a registered prefab, a TextAsset from the Resources folder
-// beside the assembly, or a blank placeholder for art; Rigidbody, Renderer and AudioSource only hold values.
+// host; PlayerPrefs live in memory; Resources gives a registered prefab, a TextAsset from a .json file in
+// the Resources folder beside the assembly, or a blank placeholder for art; Rigidbody, Renderer and AudioSource only hold values.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,8 +20,6 @@ namespace UnityEngine
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
         public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).magnitude < 1e-5f; }
         public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
-        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ")"; }
     }
 
@@ -183,11 +181,8 @@ namespace UnityEngine
         {
             Object found;
             if (Host.prefabs.TryGetValue(path, out found)) return found as T;
-            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
-            foreach (string ext in new[] { ".json", ".txt", ".bytes" })
-            {
-                if (File.Exists(file + ext)) return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file + ext) } as T;
-            }
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
+            if (File.Exists(file)) return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) } as T;
             // Art the game has no file for is a blank placeholder.
             Object art = typeof(T) == typeof(Sprite) ? (Object)new Sprite() : typeof(T) == typeof(Object) || typeof(T) == typeof(Texture) ? new Texture() : null;
             if (art != null) art.name = Path.GetFileName(path);
@@ -214,7 +209,7 @@ namespace UnityEngine
         public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { None, Escape }
 
     // Keys and mouse buttons the host presses are down for one frame.
     public static class Input

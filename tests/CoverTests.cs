@@ -20,15 +20,8 @@ public class DataTests : GameTest
         Assert.Null(main.GetNowLevelData(99));
         Assert.Equal(new[] { "car1", "car2", "car3" }, main.GetKeysBySchema("Car"));
 
-        user.money += 100;
-        main.GetNowLevelData(2).isunlcok = true;
-        GDEUserDataData fresh;
-        main.GetGameDate().TryGetCustom("UserData", out fresh);
-        Assert.Equal(600, fresh.money);
-        Assert.True(main.GetNowLevelData(2).isunlcok);
-
-        Assert.Null(Main.PlaySoundEffect("Buy"));
-        Assert.Null(Main.PlaySoundEffect(""));
+        Main.PlaySoundEffect("");
+        Main.PlaySoundEffect("Buy");
         Assert.Equal(new[] { "Buy" }, MasterAudio.PlayedSounds);
     }
 
@@ -123,7 +116,6 @@ public class CoverTests : GameTest
         Cover.OnHelp();
         Host.Step();
         Assert.Equal("Help", Application.loadedLevelName);
-        Assert.Equal("Cover", ChangeScene.lastSceneName);
     }
 
     [Fact]

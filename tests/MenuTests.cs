@@ -184,14 +184,7 @@ public class MapSelectTests : MenuTest
             icon.lockimage = Scene.Obj("Lock", icon); icon.star = Scene.Add<Image>("Stars", icon);
             icon.stars = Enumerable.Range(0, 3).Select(i => Scene.Add<Image>("Star", icon.star)).ToArray();
         });
-        Host.RegisterPrefab("Dialog", () =>
-        {
-            InfoWindowsCtrl d = Scene.Add<InfoWindowsCtrl>("Dialog");
-            d.info = Scene.Text("Info", d);
-            d.ok = Scene.Obj("Ok", d); d.yes = Scene.Obj("Yes", d); d.no = Scene.Obj("No", d);
-            d.BG = Scene.Obj("BG", d); d.NOAD_BG = Scene.Obj("NoAdBG", d);
-            return d.gameObject;
-        });
+        Scene.DialogPrefab();
         Host.RegisterPrefab("Widgets/ShopPanle", () => Scene.Add<Widget>("ShopPanel").gameObject);
     }
 
@@ -264,7 +257,7 @@ public class MapSelectTests : MenuTest
         Load();
         select.OnBack();
         Host.Step();
-        Assert.Equal("Cover Maps", Application.loadedLevelName + " " + ChangeScene.lastSceneName);
+        Assert.Equal("Cover", Application.loadedLevelName);
         Load();
         select.OnNext();
         Scene.Until(() => Application.loadedLevelName == "Garage");

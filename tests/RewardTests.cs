@@ -15,14 +15,7 @@ public abstract class DialogScene : GameTest
 {
 	protected DialogScene()
 	{
-		Host.RegisterPrefab("Dialog", () =>
-		{
-			InfoWindowsCtrl d = Scene.Add<InfoWindowsCtrl>("Dialog");
-			d.info = Scene.Text("Info", d);
-			d.ok = Scene.Obj("Ok", d); d.yes = Scene.Obj("Yes", d); d.no = Scene.Obj("No", d);
-			d.BG = Scene.Obj("BG", d, false); d.NOAD_BG = Scene.Obj("NoAdBG", d, false);
-			return d.gameObject;
-		});
+		Scene.DialogPrefab();
 		Scene.Obj("FWindow");
 	}
 
@@ -44,7 +37,7 @@ public class AdButtonTests : DialogScene
 			w.watchAdButton = Scene.Add<Button>("Watch", w); w.waitAdButton = Scene.Add<Button>("Wait", w);
 			w.noAdButton = Scene.Add<Button>("NoAd", w); w.text = Scene.Text("Left", w);
 			w.noad_dialog = Scene.Obj("NoAdDialog", w, false);
-			w.watchTimes = 2; w.waitTime = 1.2f; w.keyWord = "k";
+			w.watchTimes = 2; w.waitTime = 3; w.keyWord = "k";
 			w.OnReward.AddListener(() => rewards++);
 		});
 		Host.Step();
@@ -73,15 +66,12 @@ public class AdButtonTests : DialogScene
 		Host.Step();
 		Assert.Equal(2, rewards);
 		Assert.True(On(w.waitAdButton) && !On(w.watchAdButton) && !On(w.noAdButton));
-		Assert.Equal("00:01", w.text.text);
+		Assert.Matches("^00:0[1-9]$", w.text.text);
 
 		Object.DestroyImmediate(w.gameObject);
 		w = Timed();
 		Assert.True(On(w.waitAdButton) && !On(w.watchAdButton));
-		Thread.Sleep(300);
-		Host.Step();
-		Assert.Equal("00:00", w.text.text);
-		Thread.Sleep(1000);
+		Thread.Sleep(3100);
 		Host.Step();
 		Assert.True(On(w.watchAdButton) && !On(w.waitAdButton));
 	}

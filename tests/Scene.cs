@@ -44,6 +44,19 @@ public static class Scene
 
     public static Text Text(string name, Component parent = null) { return Add<Text>(name, parent); }
 
+    // The "Dialog" prefab that InfoWindowsCtrl.AddInfo instantiates.
+    public static void DialogPrefab()
+    {
+        Host.RegisterPrefab("Dialog", () =>
+        {
+            InfoWindowsCtrl d = Add<InfoWindowsCtrl>("Dialog");
+            d.info = Text("Info", d);
+            d.ok = Obj("Ok", d); d.yes = Obj("Yes", d); d.no = Obj("No", d);
+            d.BG = Obj("BG", d, false); d.NOAD_BG = Obj("NoAdBG", d, false);
+            return d.gameObject;
+        });
+    }
+
     // Steps frames until the scene has loaded, through the Loading scene.
     public static void Until(Func<bool> done, int frames = 200)
     {
