@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine), part two: math types, time, prefs, resources, scenes, screen,
 // input, the console, attributes, and the plain physics, render and audio components. Time is stepped by the
 // host; PlayerPrefs live in memory; Resources gives a registered prefab, a TextAsset from a .json file in
-// the Resources folder beside the assembly, or a blank placeholder for art; Rigidbody, Renderer and AudioSource only hold values.
+// the Resources folder beside the assembly, or a blank placeholder for art; Rigidbody, Renderer and
+// AudioSource only hold values.
 using System;
 using System.Collections.Generic;
 using System.IO;
