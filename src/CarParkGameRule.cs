@@ -446,6 +446,7 @@ public class CarParkGameRule : MonoBehaviour
             });
         }
 
+        decreaseTime = false;
         TimeManager.scale = 0.5f;
         MasterAudio.StopAllPlaylists();
         MasterAudio.PlaySound("LevelComplete");

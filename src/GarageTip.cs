@@ -15,8 +15,9 @@ public class GarageTip : MonoBehaviour
         // visible after the tip is gone.
         targetButton.SetChoosed(true);
         FindObjectOfType<TopBarW>().OnFirstPuechaseClick();
-        // The tip is one-shot: it is destroyed on the first click, so the listener never fires
-        // twice.
+        // The tip is one-shot: it removes its listener and is destroyed on the first click, so the
+        // listener never fires twice.
+        targetButton._button.onClick.RemoveListener(OnClick);
         Destroy(gameObject);
     }
 	// Update is called once per frame

@@ -4,7 +4,8 @@
 // always counts unscaled time. DOColor/DOScale move their value each frame (start value read when
 // the tween first runs, eased by SetEase) and end exactly on the target. A Sequence plays its
 // appended tweens one after another; SetLoops with any count but 1 repeats it for ever (the game
-// asks for -1). A tween whose target object was destroyed stops. Host.Resetting drops every tween.
+// asks for -1). A tween whose target object, or the object SetLink links it to, was destroyed
+// stops. Host.Resetting drops every tween.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -44,6 +45,7 @@ namespace DG.Tweening
         public Tween SetEase(Ease ease) { this.ease = ease; return this; }
         public Tween SetUpdate(bool isIndependentUpdate) { unscaled = isIndependentUpdate; return this; }
         public Tween SetLoops(int loops) { this.loops = loops; return this; }
+        public Tween SetLink(GameObject gameObject) { target = gameObject; return this; }
 
         internal static void Stop(Tween t) { running.Remove(t); }
 

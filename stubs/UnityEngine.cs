@@ -318,7 +318,8 @@ namespace UnityEngine
             GameObject go = obj as GameObject;
             if (go == null)
             {
-                Component c = (Component)obj;
+                Component c = obj as Component;
+                if (c == null) { obj.destroyed = true; return; }
                 if (c is MonoBehaviour && ((MonoBehaviour)c).awoken) Call(c, "OnDestroy", null);
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);

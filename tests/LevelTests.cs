@@ -178,6 +178,12 @@ public class LevelTests : GameTest
         Assert.Equal("Time Out!", R.uiCtrl.infoText.text);
         Assert.True(R.uiCtrl.fail.activeSelf && Shown("Fail") && Shown("BestStar3"));
         Assert.Contains("TimeOut", MasterAudio.PlayedSounds);
+
+        Reload();
+        Host.Run(119, 1);
+        Hit(Nodes[0], Cube);
+        Host.Run(4, 0.5f);
+        Assert.True(R.uiCtrl.win.activeSelf && !R.isFail && R.time > 0);
     }
 
     [Fact] // job 9: tip, guide point, teleport, two parking steps, then the level's win

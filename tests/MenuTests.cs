@@ -115,6 +115,9 @@ public class GarageTests : MenuTest
         Assert.True(tip.targetButton.selectedObj.activeSelf && !tip.targetButton.unSelectObj.activeSelf);
         Assert.True(Object.FindObjectOfType<UITween>().isShow);
         Assert.False(tip);
+        tip.targetButton.SetChoosed(false);
+        tip.targetButton._button.onClick.Invoke();
+        Assert.False(tip.targetButton.choosed);
     }
 }
 
