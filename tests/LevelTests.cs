@@ -138,7 +138,7 @@ public class LevelTests : GameTest
         Host.Run(2.2f);
     }
 
-    [Fact] // job 8: clock, best-time stars, win screen, coins, next level; a retry pays new stars only
+    [Fact] // clock, best-time stars, win screen, coins, next level; a retry pays new stars only
     public void LevelPlaysToItsWinScreenAndPaysOnce()
     {
         Play("G");
@@ -168,7 +168,7 @@ public class LevelTests : GameTest
         Assert.Equal(3, Main.Sington().GetNowLevelData(1).nowStars);
     }
 
-    [Fact] // job 8: the clock runs out
+    [Fact] // the clock runs out
     public void TimeOutOpensTheFailScreen()
     {
         Play("G");
@@ -186,7 +186,7 @@ public class LevelTests : GameTest
         Assert.True(R.uiCtrl.win.activeSelf && !R.isFail && R.time > 0);
     }
 
-    [Fact] // job 9: tip, guide point, teleport, two parking steps, then the level's win
+    [Fact] // tip, guide point, teleport, two parking steps, then the level's win
     public void MissionStepsRunInOrder()
     {
         Play("TGSBU");
@@ -237,7 +237,7 @@ public class LevelTests : GameTest
         Assert.True(R.uiCtrl.win.activeSelf);
     }
 
-    [Fact] // job 9: inside, off the sides, still, facing, for the set time; any break resets
+    [Fact] // inside, off the sides, still, facing, for the set time; any break resets
     public void ParkingNeedsTheCarInsideStillForTheSetTime()
     {
         Play("B");
@@ -271,7 +271,7 @@ public class LevelTests : GameTest
         Assert.Equal(0, a.center.hitCount);
     }
 
-    [Fact] // job 10: every good lost fails after a second, unless one comes back in time
+    [Fact] // every good lost fails after a second, unless one comes back in time
     public void AllGoodsLostFailsUnlessOneIsRegained()
     {
         Play("G");
@@ -294,7 +294,7 @@ public class LevelTests : GameTest
         Assert.True(R.uiCtrl.fail.activeSelf);
     }
 
-    [Fact] // job 10: off the road: Save Me restores the stored pose; waiting crashes to the fail screen
+    [Fact] // off the road: Save Me restores the stored pose; waiting crashes to the fail screen
     public void OffTheRoadSaveMeOrCrash()
     {
         Play("GG");
@@ -337,7 +337,7 @@ public class LevelTests : GameTest
         Assert.True(R.uiCtrl.fail.activeSelf && !R.uiCtrl.win.activeSelf);
     }
 
-    [Fact] // job 11: camera, music and radio, control type, direction, pause, menu, select, next
+    [Fact] // camera, music and radio, control type, direction, pause, menu, select, next
     public void InLevelControls()
     {
         Play("G");
@@ -401,7 +401,7 @@ public class LevelTests : GameTest
         Assert.Equal(2, Main.Sington().GetUserData().nowlevel);
     }
 
-    [Fact] // job 12: checkpoints pay after the reward animation; quitting and crashing show the payout
+    [Fact] // checkpoints pay after the reward animation; quitting and crashing show the payout
     public void FreeModeCheckpointsPayAndQuittingShowsThePayout()
     {
         Play("RR", true);
@@ -433,7 +433,7 @@ public class LevelTests : GameTest
         Assert.True(R.uiCtrl.win.activeSelf && !R.uiCtrl.fail.activeSelf);
     }
 
-    [Fact] // job 13: random chain with start and end; save, clear, load; Start lays out the lists
+    [Fact] // random chain with start and end; save, clear, load; Start lays out the lists
     public void LevelLayoutFromListsAndRandomChain()
     {
         RoadMapLoader loader = null;
