@@ -369,7 +369,7 @@ public class CarParkGameRule : MonoBehaviour
     /// </summary>
     void GoodChange(NotificationCenter.Notification note)
     {
-        nowGoods = ((GoodTriger)note.sender).totleGoods;;
+        nowGoods = ((GoodTriger)note.sender).totleGoods;
         uiCtrl.FreashGoodData(((GoodTriger)note.sender).totleGoods + "/" + ((GoodTriger)note.sender).goods.Length);
         if (nowGoods == 0 && !isFail)
         {
@@ -828,6 +828,6 @@ public class CarParkGameRule : MonoBehaviour
         int time = 4000;
         WidgetManager.Instance.Push(WidgetName.SaveMePanel, true, true, false, false);
         BRAVONIA.UI.SaveMePanelW panel = WidgetManager.Instance.GetWidget(WidgetName.SaveMePanel) as BRAVONIA.UI.SaveMePanelW;
-        panel.GetComponent<SaveMePanel>().SetWaitSaveMe(time, new System.Action(SaveMe), _callBack);
+        panel.GetComponent<SaveMePanel>().SetWaitSaveMe(time, SaveMe, _callBack);
     }
 }

@@ -72,7 +72,7 @@ public class FlyFollowSpline : MonoBehaviour
         mTF = InitialF;
         Speed = Mathf.Abs(Speed);
         mTransform = transform;
-        if ((bool)Spline)
+        if (Spline)
         {
             while (!Spline.IsInitialized) yield return null;
 
@@ -111,7 +111,7 @@ public class FlyFollowSpline : MonoBehaviour
         {
             return;
         }
-        if (!(bool)(Spline) || !Spline.IsInitialized) return;
+        if (!Spline || !Spline.IsInitialized) return;
         if (Application.isPlaying)
         {
             int dir = Dir;
@@ -143,7 +143,7 @@ public class FlyFollowSpline : MonoBehaviour
 
     private void InitPosAndRot()
     {
-        if (!(bool)Spline) return;
+        if (!Spline) return;
         if (Spline.Interpolate(InitialF) != mTransform.position)
         {
             getInterpolatedSourcePosition(Spline, InitialF, out targetPos, out targetTan, out targetUp);

@@ -134,13 +134,13 @@ public class FlyRewardControl : MonoBehaviour
 
     public void OnClickGift()
     {
-        dialogPanel_FlyReward.ShowInfo("Get a gift by watching a short video!", default(System.Action), false, new System.Action(OnWatchAdSucceed), new System.Action(OnNoAD), default(System.Action));
+        dialogPanel_FlyReward.ShowInfo("Get a gift by watching a short video!", null, false, OnWatchAdSucceed, OnNoAD, null);
         GoogleAnalyticsLogEvent("Fly Git On Click Gift", Application.loadedLevelName, string.Empty, 0);
     }
 
     public void OnNoAD()
     {
-        dialogPanel_FlyReward.ShowInfo("No Ad Available!\n PLEASE CHECK YOUR INTERNET CONNECTION", default(System.Action), true, default(System.Action), default(System.Action), default(System.Action));
+        dialogPanel_FlyReward.ShowInfo("No Ad Available!\n PLEASE CHECK YOUR INTERNET CONNECTION", null, true, null, null, null);
     }
 
     public void ChangeToGiftStateMusic()

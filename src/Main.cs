@@ -69,7 +69,7 @@ public class Main : MonoBehaviour {
 			GameObject gobj=new GameObject();
 			gobj.name="Main";
 			DontDestroyOnLoad(gobj);
-			mainSington=gobj.AddComponent<Main>() as Main;
+			mainSington=gobj.AddComponent<Main>();
 			return mainSington;
 		}
 		else
@@ -88,8 +88,7 @@ public class Main : MonoBehaviour {
 			PlaySoundResult result = MasterAudio.PlaySound(soundName);
 			if(result != null && result.ActingVariation != null) 
 			{
-				AudioSource source = result.ActingVariation.GetComponent<AudioSource>();
-				audioSource=source;
+				audioSource=result.ActingVariation.GetComponent<AudioSource>();
 			}
 			else
 			{

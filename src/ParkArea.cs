@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 public class ParkArea : MonoBehaviour
 {
@@ -57,8 +56,6 @@ public class ParkArea : MonoBehaviour
 					succeed = true; 
 					
 					CarParkGameRule.single.userCar.canControl = true;
-					Hashtable ht=new Hashtable();
-					ht.Add("fuck",gameObject);
 					if (bar) {
 						Destroy (bar.gameObject);
 					}

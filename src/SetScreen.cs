@@ -60,22 +60,22 @@ public class SetScreen : MonoBehaviour
             int width = designedWidth;
             int height = designedHight;
 
-            float designScale = (float)width / (float)height;
-            float currentScale = (float)designWidth / (float)designHeight;
+            float designScale = (float)width / height;
+            float currentScale = (float)designWidth / designHeight;
 
             // Stretches the design size to the device aspect: 1280x768 on a 1920x1080 screen
             // becomes 1365x768.
             if (designScale < currentScale)
             {
-                width = Mathf.FloorToInt((float)height * currentScale);
+                width = Mathf.FloorToInt(height * currentScale);
             }
             else if (designScale > currentScale)
             {
-                height = Mathf.FloorToInt((float)width / currentScale);
+                height = Mathf.FloorToInt(width / currentScale);
             }
 
             // Only a size smaller than the native width is applied; otherwise nothing changes.
-            float scale = (float)width / (float)designWidth;
+            float scale = (float)width / designWidth;
 
             // 获取一个可以的分辨率
             if (scale < 1f)
