@@ -185,15 +185,15 @@ public class CarParkGameRule : MonoBehaviour
 
         userCar = go.GetComponent<RCCCarControllerV2>();
 
-		overrideLanvozaCamera = go.GetComponent<BusObjects>();
+		busObjects = go.GetComponent<BusObjects>();
         followCamera.target =  go.transform;
         // Every OverrideLanvozaCamera on the bus gets to adjust the follow camera, in component
         // order.
-        OverrideLanvozaCamera[] oyc = go.GetComponents<OverrideLanvozaCamera>();
+        OverrideLanvozaCamera[] overrideCameras = go.GetComponents<OverrideLanvozaCamera>();
         
-        for (int i = 0; i < oyc.Length; i++)
+        for (int i = 0; i < overrideCameras.Length; i++)
         {
-            oyc[i].OverrideTargetData(followCamera);
+            overrideCameras[i].OverrideTargetData(followCamera);
         }
       
           
@@ -557,7 +557,7 @@ public class CarParkGameRule : MonoBehaviour
 
     }
 
-	public BusObjects overrideLanvozaCamera;
+	public BusObjects busObjects;
 
     public void CameraNextChange()
     {
@@ -582,8 +582,8 @@ public class CarParkGameRule : MonoBehaviour
 
             if (userCar.gameObject.GetComponent<BusObjects>().outsideBusObject != null)
             {
-                overrideLanvozaCamera.outsideBusObject.SetActive(false);
-                overrideLanvozaCamera.insideBusObject.SetActive(true);
+                busObjects.outsideBusObject.SetActive(false);
+                busObjects.insideBusObject.SetActive(true);
 
                 UITween.HideTween("BusInfoShow");
             }
@@ -593,8 +593,8 @@ public class CarParkGameRule : MonoBehaviour
 
             if (userCar.gameObject.GetComponent<BusObjects>().outsideBusObject != null)
             {
-                overrideLanvozaCamera.outsideBusObject.SetActive(true);
-                overrideLanvozaCamera.insideBusObject.SetActive(false);
+                busObjects.outsideBusObject.SetActive(true);
+                busObjects.insideBusObject.SetActive(false);
 
                 UITween.ShowTween("BusInfoShow");
             }

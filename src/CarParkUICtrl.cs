@@ -94,17 +94,16 @@ public class CarParkUICtrl : MonoBehaviour {
     }
 
     /// <summary>
-    /// Formats seconds as minutes and seconds, e.g. 125.6 gives "02:05". The variable sec holds
-    /// minutes.
+    /// Formats seconds as minutes and seconds, e.g. 125.6 gives "02:05".
     /// </summary>
     public string GetTimeString(float mtime)
     {
-        var sec = (int)(mtime / 60);
-        var sec2 = (int)(mtime - (sec * 60));
+        var minutes = (int)(mtime / 60);
+        var seconds = (int)(mtime - (minutes * 60));
 
 
 
-        return sec.ToString("00") + ":" + sec2.ToString("00");
+        return minutes.ToString("00") + ":" + seconds.ToString("00");
 
     }
 
@@ -141,11 +140,11 @@ public class CarParkUICtrl : MonoBehaviour {
 
 	private void FreashTime()
     {
-		var sec = (int)(gameRule.time / 60);
+		var minutes = (int)(gameRule.time / 60);
 
-		var sec2 = (int)(gameRule.time - (sec * 60));
+		var seconds = (int)(gameRule.time - (minutes * 60));
 
-        gameTimeText.text = sec.ToString("00") + ":" + sec2.ToString("00");
+        gameTimeText.text = minutes.ToString("00") + ":" + seconds.ToString("00");
     }
 
     public void ShowReward(int reward)

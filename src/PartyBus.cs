@@ -27,21 +27,21 @@ public class PartyBus : MonoBehaviour {
 	public void FreashPartyBusSurface()
 	{
 
-		GDECarData nowPaint;
-		Main.Sington ().GetGameDate ().TryGetCustom (CarName , out nowPaint);
-		if (nowPaint != null) {
-			Texture tex=(Texture)Resources.Load(@"CarTex/"+nowPaint.nowpaint.resouce);
+		GDECarData carData;
+		Main.Sington ().GetGameDate ().TryGetCustom (CarName , out carData);
+		if (carData != null) {
+			Texture tex=(Texture)Resources.Load(@"CarTex/"+carData.nowpaint.resouce);
 			body.SetTexture ("_MainTex",tex);
 			for(int i=0;i<wheelChangers.Length;i++)
 			{
-				wheelChangers[i].UpdateWheel(nowPaint.nowwheel.resouce);
+				wheelChangers[i].UpdateWheel(carData.nowwheel.resouce);
 			}
 			if(GetComponent<RCCCarControllerV2>()!=null)
 			{
 				// Stats grow linearly with level, e.g. handl 20, handlAdd 2, nowLevel 3 gives
 				// steerAngle 26. They are set only when the controller is present.
-				GetComponent<RCCCarControllerV2>().steerAngle=nowPaint.handl+(nowPaint.nowLevel*nowPaint.handlAdd);
-				GetComponent<RCCCarControllerV2>().maxspeed=nowPaint.speed+(nowPaint.nowLevel*nowPaint.speedAdd);
+				GetComponent<RCCCarControllerV2>().steerAngle=carData.handl+(carData.nowLevel*carData.handlAdd);
+				GetComponent<RCCCarControllerV2>().maxspeed=carData.speed+(carData.nowLevel*carData.speedAdd);
 			}
 		}
 	}
@@ -53,22 +53,22 @@ public class PartyBus : MonoBehaviour {
 	/// </summary>
 	public void FreashPartyBusSurface_Temp_Wheel()
 	{
-		GDECarData nowPaint;
-		Main.Sington ().GetGameDate ().TryGetCustom (CarName , out nowPaint);
-		if (nowPaint != null) {
+		GDECarData carData;
+		Main.Sington ().GetGameDate ().TryGetCustom (CarName , out carData);
+		if (carData != null) {
 			for(int i=0;i<wheelChangers.Length;i++)
 			{
-				wheelChangers[i].UpdateWheel(nowPaint.tempwheel.resouce);
+				wheelChangers[i].UpdateWheel(carData.tempwheel.resouce);
 			}
 		}
 	}
 	
 	public void FreashPartyBusSurface_Temp_Color()
 	{
-		GDECarData nowPaint;
-		Main.Sington ().GetGameDate ().TryGetCustom (CarName , out nowPaint);
-		if (nowPaint != null) {
-			Texture tex=(Texture)Resources.Load(@"CarTex/"+nowPaint.temppaint.resouce);
+		GDECarData carData;
+		Main.Sington ().GetGameDate ().TryGetCustom (CarName , out carData);
+		if (carData != null) {
+			Texture tex=(Texture)Resources.Load(@"CarTex/"+carData.temppaint.resouce);
 			body.SetTexture ("_MainTex",tex);
 		}
 	}

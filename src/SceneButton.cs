@@ -31,12 +31,12 @@ public class SceneButton : ZallalinComponent
         NotificationCenter.DefaultCenter.AddObserver(this, "FreashSceneChoose");
         if (WatchADsReward != null)
         {
-            WatchADsReward.finishWatchAdAction = SuccessFullyUpgradeCars;
+            WatchADsReward.finishWatchAdAction = UnlockScene;
             WatchADsReward.availableActionButton = OnClickWatchVideo;
         }    
     }
 
-    private void SuccessFullyUpgradeCars()
+    private void UnlockScene()
     {
         data.isunlcok = true;
         Main.Sington().GetUserData().nowScene = data.Key;
@@ -150,7 +150,7 @@ public class SceneButton : ZallalinComponent
         LoadData(data.Key);
         DarkTonic.MasterAudio.MasterAudio.PlaySound("Buy");
         NotificationCenter.DefaultCenter.PostNotification(this, "FreashSceneChoose");
-        SuccessFullyUpgradeCars();
+        UnlockScene();
     }
 
     private void BuyYes()

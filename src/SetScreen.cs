@@ -54,14 +54,14 @@ public class SetScreen : MonoBehaviour
         if (scaleWidth == 0 && scaleHeight == 0)
         {
             // 获取本机的分辨率
-            int designWidth = Screen.currentResolution.width;
-            int designHeight = Screen.currentResolution.height;
+            int screenWidth = Screen.currentResolution.width;
+            int screenHeight = Screen.currentResolution.height;
             // 获取设计的分辨率
             int width = designedWidth;
             int height = designedHight;
 
             float designScale = (float)width / height;
-            float currentScale = (float)designWidth / designHeight;
+            float currentScale = (float)screenWidth / screenHeight;
 
             // Stretches the design size to the device aspect: 1280x768 on a 1920x1080 screen
             // becomes 1365x768.
@@ -75,7 +75,7 @@ public class SetScreen : MonoBehaviour
             }
 
             // Only a size smaller than the native width is applied; otherwise nothing changes.
-            float scale = (float)width / designWidth;
+            float scale = (float)width / screenWidth;
 
             // 获取一个可以的分辨率
             if (scale < 1f)

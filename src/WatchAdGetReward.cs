@@ -98,14 +98,14 @@ public class WatchAdGetReward : ZallalinComponent
         //不断检测视频广告是否已经加载
         if (wait)
         {
-            // Remaining cooldown in seconds; "ms" holds the seconds part. Example: 125.7 gives s =
-            // 2 and ms = 5, so the text shows "02:05".
+            // Remaining cooldown in seconds. Example: 125.7 gives minutes = 2 and seconds = 5, so
+            // the text shows "02:05".
             float time = (float)(lastTime - NowSeconds());
-            int s = (int)(time / 60);
-            int ms = (int)(time - (s * 60));
+            int minutes = (int)(time / 60);
+            int seconds = (int)(time - (minutes * 60));
             if (text != null)
             {
-                text.text = s.ToString("00") + ":" + ms.ToString("00");
+                text.text = minutes.ToString("00") + ":" + seconds.ToString("00");
             }
 
             // When the cooldown ends, only the flag is cleared. The count was already reset when
