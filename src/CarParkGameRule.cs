@@ -824,10 +824,10 @@ public class CarParkGameRule : MonoBehaviour
 
     public void GameOverPopSaveMe(System.Action _callBack = null)
     {
-        // Passed to SetWaitSaveMe as the wait length; this local hides the class field time.
-        int time = 4000;
+        // Passed to SetWaitSaveMe as the wait length in milliseconds.
+        int waitMs = 4000;
         WidgetManager.Instance.Push(WidgetName.SaveMePanel, true, true, false, false);
         BRAVONIA.UI.SaveMePanelW panel = WidgetManager.Instance.GetWidget(WidgetName.SaveMePanel) as BRAVONIA.UI.SaveMePanelW;
-        panel.GetComponent<SaveMePanel>().SetWaitSaveMe(time, SaveMe, _callBack);
+        panel.GetComponent<SaveMePanel>().SetWaitSaveMe(waitMs, SaveMe, _callBack);
     }
 }

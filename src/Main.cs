@@ -22,17 +22,17 @@ public class Main : MonoBehaviour {
 	}
 	public List<string> GetKeysBySchema(string schemaName)
 	{
-		List<string> data;
-		GDEDataManager.GetAllDataKeysBySchema (schemaName, out data);
-		return data;
+		List<string> keys;
+		GDEDataManager.GetAllDataKeysBySchema (schemaName, out keys);
+		return keys;
 	}
 	public GDELevelDataData GetNowLevelData(int levelIndex)
 	{
-		GDELevelDataData data;
-		// Keys are "level" plus the index, e.g. 3 gives "level3"; data stays null when the key is
-		// absent.
-		GetGameDate().TryGetCustom<string,object,GDELevelDataData>("level"+levelIndex,out data);
-		return data;
+		GDELevelDataData levelData;
+		// Keys are "level" plus the index, e.g. 3 gives "level3"; levelData stays null when the key
+		// is absent.
+		GetGameDate().TryGetCustom<string,object,GDELevelDataData>("level"+levelIndex,out levelData);
+		return levelData;
 	}
 	public GDEUserDataData GetUserData(){
 		// Caches the user record and fetches it again while it is unset or its key is empty.
@@ -54,8 +54,8 @@ public class Main : MonoBehaviour {
 			// second copy.
 			if(GameObject.Find("ExitGame") == null)
 			{
-				GameObject eigs = Instantiate(Resources.Load("ExitGame")) as GameObject;
-				eigs.name = "ExitGame";
+				GameObject exitGame = Instantiate(Resources.Load("ExitGame")) as GameObject;
+				exitGame.name = "ExitGame";
 			}
 		}
 	}

@@ -26,10 +26,10 @@ public class SceneSelect : MonoBehaviour {
         if (sceneKeys.Count == 0)
         {
             sceneKeys = Main.Sington().GetKeysBySchema("SceneData");
-            List<GameObject> temp = sceneCreator.MakeList(sceneKeys.Count);
-            for (int i = 0; i < temp.Count; i++)
+            List<GameObject> buttons = sceneCreator.MakeList(sceneKeys.Count);
+            for (int i = 0; i < buttons.Count; i++)
             {
-                sceneButtons.Add(temp[i].GetComponent<SceneButton>());
+                sceneButtons.Add(buttons[i].GetComponent<SceneButton>());
             }
         }
         // Assumes MakeList returned one button per key, so sceneKeys[i] exists for every button.

@@ -19,9 +19,9 @@ public class SetCarPositionNode : MissionNode
     private void SetCarPosition()
     {
         // The car takes this node's own position and rotation.
-        Transform carhouse = FindObjectOfType<CarParkGameRule>().userCar.transform;
-        carhouse.position = transform.position;
-        carhouse.eulerAngles = transform.eulerAngles;
+        Transform car = FindObjectOfType<CarParkGameRule>().userCar.transform;
+        car.position = transform.position;
+        car.eulerAngles = transform.eulerAngles;
         MissionComplete();
     }
     public override void MissionComplete()
