@@ -267,12 +267,12 @@ public class CarParkGameRule : MonoBehaviour
 
     void ShowTip1()
     {
-        GameObject level = (GameObject)Instantiate(Resources.Load("Tip1"));
+        Instantiate(Resources.Load("Tip1"));
     }
 
     void ShowTip2()
     {
-        GameObject level = (GameObject)Instantiate(Resources.Load("Tip2"));
+        Instantiate(Resources.Load("Tip2"));
     }
 
     void PlayMusic()

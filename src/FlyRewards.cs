@@ -8,8 +8,8 @@ public class FlyRewards : MonoBehaviour
 {
     public bool onlyFirstGiftReward = true;
     private string GiftFlyRewardFirstTimePrefsKey = "GiftFlyRewardFirstReward";
-    public FlyRewards.ActionConfigure firstRewardAction = new FlyRewards.ActionConfigure();
-    public List<FlyRewards.ActionConfigure> actionList = new List<FlyRewards.ActionConfigure>();
+    public ActionConfigure firstRewardAction = new ActionConfigure();
+    public List<ActionConfigure> actionList = new List<ActionConfigure>();
     //随机数应落到的区间比例，x是选中事件应选项权值的下限比例，而y是上限比例
     public List<Vector3> actionRateList = new List<Vector3>();
 
@@ -17,7 +17,7 @@ public class FlyRewards : MonoBehaviour
     public class ActionConfigure
     {
         public float weight;
-        public UnityEngine.Events.UnityEvent action = new UnityEngine.Events.UnityEvent();
+        public UnityEvent action = new UnityEvent();
 
         public ActionConfigure() { }
         public ActionConfigure(UnityAction action, float weight)
@@ -110,7 +110,7 @@ public class FlyRewards : MonoBehaviour
         Debug.Log("Random Action Index " + index + " --> TIme  " + Time.time);
         if (index != -1)
         {
-            UnityEngine.Events.UnityEvent e = actionList[index].action;
+            UnityEvent e = actionList[index].action;
             if (e != null)
             {
                 e.Invoke();

@@ -59,7 +59,7 @@ public class ParkArea : MonoBehaviour
 					if (bar) {
 						Destroy (bar.gameObject);
 					}
-					gameObject.SendMessage ("ParkOK", (center.target).gameObject, SendMessageOptions.DontRequireReceiver);
+					gameObject.SendMessage ("ParkOK", center.target.gameObject, SendMessageOptions.DontRequireReceiver);
 					NotificationCenter.DefaultCenter.PostNotification(this, ParkCompleteSendMessge);
 				}
 				bar.SetBar (progress);
