@@ -370,7 +370,7 @@ public class CarParkGameRule : MonoBehaviour
     void GoodChange(NotificationCenter.Notification note)
     {
         nowGoods = ((GoodTriger)note.sender).totleGoods;
-        uiCtrl.FreashGoodData(((GoodTriger)note.sender).totleGoods + "/" + ((GoodTriger)note.sender).goods.Length);
+        uiCtrl.FreashGoodData(nowGoods + "/" + ((GoodTriger)note.sender).goods.Length);
         if (nowGoods == 0 && !isFail)
         {
             // Checked again after one second, so goods regained in that window cancel the failure.
@@ -580,7 +580,7 @@ public class CarParkGameRule : MonoBehaviour
             Debug.Log("FristCamera");
 
 
-            if (userCar.gameObject.GetComponent<BusObjects>().outsideBusObject != null)
+            if (busObjects.outsideBusObject != null)
             {
                 busObjects.outsideBusObject.SetActive(false);
                 busObjects.insideBusObject.SetActive(true);
@@ -591,7 +591,7 @@ public class CarParkGameRule : MonoBehaviour
         else
         {
 
-            if (userCar.gameObject.GetComponent<BusObjects>().outsideBusObject != null)
+            if (busObjects.outsideBusObject != null)
             {
                 busObjects.outsideBusObject.SetActive(true);
                 busObjects.insideBusObject.SetActive(false);
